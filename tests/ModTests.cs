@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using Celeste;
 using Celeste.Mod;
@@ -105,6 +106,14 @@ public class ModTests : IDisposable
         var boss = new BadelineCustomTimings(new EntityData { Values = { ["patternIndex"] = 4 } }, Vector2.Zero);
         Run(boss, 5 * Frame);
         AssertAttacks("charge@0, shot@0, charge@0.05, shot@0.05, charge@0.05", boss);
+    }
+
+    [Fact]
+    public void LaserTurretHasTheSampleSpriteAndACentredBox() {
+        GFX.SpriteBank = new SpriteBank(Path.Combine(AppContext.BaseDirectory, "Graphics", "Sprites.xml"));
+        var turret = new LaserTurret(new EntityData { Position = new Vector2(40, 24) }, new Vector2(100, 0));
+        Assert.Equal("sampleEntity", Assert.Single(turret.Components.OfType<Sprite>()).Id);
+        Assert.Equal((new Vector2(140, 24), 16f, 16f, new Vector2(-8, -8)), Box(turret));
     }
 
     static (Vector2, float, float, Vector2) Box(Entity entity) {
