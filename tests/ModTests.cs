@@ -31,7 +31,6 @@ public class ModTests : IDisposable
     public void Dispose() => module.Unload();
 
     static EntityData Placement(int pattern, float delay, float offset, float windup, float inter) => new() {
-        Position = new Vector2(8, 16),
         Values = { ["patternIndex"] = pattern, ["attackDelay"] = delay, ["attackOffset"] = offset, ["shotWindup"] = windup, ["interShots"] = inter }
     };
 
