@@ -70,8 +70,8 @@ public class ModTests : IDisposable
     [InlineData(0, 2f, 1f, .5f, 0f, 4f, "charge@1, shot@1.5, charge@3, shot@3.5")]
     // A delay no greater than the windup is waited in full after each shot.
     [InlineData(1, .5f, .25f, 1f, 0f, 3f, "charge@0.25, shot@1.25, charge@1.75, shot@2.75")]
-    // 2: a beam (1.5 s), the delay less the windup, a charge, the windup, a shot, the delay less 1.5 s.
-    [InlineData(2, 2f, 0f, .5f, 0f, 4.5f, "beam@0, charge@3, shot@3.5, beam@4")]
+    // 2: a beam (1.5 s), the delay less 1.5 s, a charge, the windup, a shot, the delay less the windup.
+    [InlineData(2, 2f, 0f, .5f, 0f, 4.5f, "beam@0, charge@2, shot@2.5, beam@4")]
     [InlineData(3, 2f, .5f, 0f, 0f, 5f, "beam@0.5, beam@2.5, beam@4.5")]
     // 4: pairs of shots interShots apart, the second without a windup.
     [InlineData(4, 2f, 0f, .5f, .25f, 3.5f, "charge@0, shot@0.5, charge@0.75, shot@0.75, charge@2.25, shot@2.75, charge@3, shot@3")]

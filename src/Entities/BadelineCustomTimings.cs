@@ -125,11 +125,11 @@ namespace Celeste.Mod.SelvaFen.Entities
             while (true) {
                 // Yielding the beam enumerator runs it to completion before continuing.
                 yield return self.Beam();
-                yield return shotAttackDelay;
+                yield return beamAttackDelay;
                 self.StartShootCharge();
                 yield return shotWindup;
                 self.Shoot();
-                yield return beamAttackDelay;
+                yield return shotAttackDelay;
             }
         }
 
