@@ -55,7 +55,7 @@ namespace Celeste.Mod.SelvaFen.Entities
         public static void customStartAttacking(On.Celeste.FinalBoss.orig_StartAttacking orig, FinalBoss self) {
             System.Console.WriteLine("attack" + attackDelay.ToString());
             // Other bosses fall through to orig and keep the stock patterns.
-            if ((object)self is BadelineCustomTimings)
+            if (self is BadelineCustomTimings)
             {
                 // Patterns 0 and 1 share one sequence. Any index above 5 replaces nothing, so the
                 // current coroutine keeps running.
